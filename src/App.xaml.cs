@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace RigidWall {
+    public partial class App : Application {
+        
+    }
+}
