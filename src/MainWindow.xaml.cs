@@ -251,7 +251,8 @@ namespace RigidWall {
                     check[i].Visibility = Visibility.Hidden;
                 }
                 // Setting IsChecked fires radioButton_Changed, which resets t and redraws for the
-                // current tab. primaryN must lie between 1 and 20.
+                // current tab, only when that radio was not checked yet. primaryN must lie between
+                // 1 and 20.
                 radio[primaryN - 1].IsChecked = true;
             } else {
                 for (int i = 0; i < 20; i++) {
@@ -355,6 +356,13 @@ namespace RigidWall {
             if (tabControl1.SelectedIndex == 0) {
                 superpose = false;
                 SetRadiosChecks();
+                for (int i = 0; i < 20; i++) {
+                    if (i + 1 == primaryN) {
+                        lineE[i].Stroke = Brushes.Red;
+                    } else {
+                        lineE[i].Stroke = Brushes.Pink;
+                    }
+                }
             } else if (tabControl1.SelectedIndex == 1) {
                 // Unchecking this stops the timer through T_checked. Each tab therefore starts
                 // static.
