@@ -153,7 +153,7 @@ namespace RigidWall {
             int bairitsu = 200;  // x=1が，200ピクセルに対応
             int y0 = 100;   // y=0が，100ピクセルに対応
             
-            double x, y, y1, yy;  // xは，0～1
+            double x, y, xPixel, yy;  // xは，0～1
             pnts.Clear();
             if (checkBoxS.IsChecked == false) {   //------------重ね合わせてない
                 for (int i = 0; i <= bairitsu; i++) {
@@ -164,16 +164,16 @@ namespace RigidWall {
                     }
                     // This maps x in 0..1 onto the pixels between the walls. For example, x=0.5
                     // gives 30 + 200*0.5 = 130.
-                    y1 = x0 + (x1 - x0) * x;
+                    xPixel = x0 + (x1 - x0) * x;
                     // The amplitude is scaled by 80 px about y0=100, so a value of ±1 spans pixels
                     // 20 to 180.
-                    pnts.Add(new Point(y1, y0 - 80 * y));
+                    pnts.Add(new Point(xPixel, y0 - 80 * y));
                 }
             } else {                              //-------------重ね合わせている
                 int n = 0;
                 for (int i = 0; i <= bairitsu; i++) {
                     x = (float)(i) / bairitsu;
-                    y1 = x0 + (x1 - x0) * x;
+                    xPixel = x0 + (x1 - x0) * x;
                     yy = 0;
                     n = 0;
                     for (int j = 0; j < 20; j++) {
@@ -189,7 +189,7 @@ namespace RigidWall {
                     // Dividing by n, the count of ticked boxes, keeps the sum on the same vertical
                     // scale as a single state. If no box is ticked, n is 0: the 0/0 gives NaN and
                     // the point falls off the polyline.
-                    pnts.Add(new Point(y1, y0 - 80 * yy / n));
+                    pnts.Add(new Point(xPixel, y0 - 80 * yy / n));
                 }
             }
             pl1.Points = pnts;
@@ -199,23 +199,23 @@ namespace RigidWall {
             int bairitsu = 400;  // x=1が，400ピクセルに対応
             int y0 = 180;   // y=0が，180ピクセルに対応
             
-            double x, y, y1, yy, yr, yi;  // xは，0～1
+            double x, y, xPixel, yy, yr, yi;  // xは，0～1
             pnts.Clear();
             if (checkBoxS2.IsChecked == false) { //-------------重ね合わせてない
                 for (int i = 0; i <= bairitsu; i++) {
                     x = (float)(i) / bairitsu;
                     yy = Wf(primaryN, x);
                     y = yy * yy;
-                    y1 = x0 + (x1 - x0) * x;
+                    xPixel = x0 + (x1 - x0) * x;
                     // |sin|^2 lies between 0 and 1, so with a scale of 40 px the curve rises at
                     // most 40 px above y0=180.
-                    pnts.Add(new Point(y1, y0 - 40 * y));
+                    pnts.Add(new Point(xPixel, y0 - 40 * y));
                 }
             } else {                               //------------重ね合わせている
                 int n;
                 for (int i = 0; i <= bairitsu; i++) {
                     x = (float)(i) / bairitsu;
-                    y1 = x0 + (x1 - x0) * x;
+                    xPixel = x0 + (x1 - x0) * x;
                     yr = 0;
                     yi = 0;
                     n = 0;
@@ -235,7 +235,7 @@ namespace RigidWall {
                     // squared real sum. Dividing by n scales it like the wave plot, and n = 0
                     // gives NaN.
                     y = (yr * yr + yi * yi) / n;
-                    pnts.Add(new Point(y1, y0 - 40 * y));
+                    pnts.Add(new Point(xPixel, y0 - 40 * y));
                 }
             }
             pl2.Points = pnts;
