@@ -90,11 +90,11 @@ namespace RigidWall {
 
             // One ScaleTransform instance is shared by all four checkboxes. Changing its factors
             // would resize them all.
-            ScaleTransform t = new ScaleTransform(0.6, 0.6);
-            checkBoxS.RenderTransform = t;
-            checkBoxT.RenderTransform = t;
-            checkBoxS2.RenderTransform = t;
-            checkBoxT2.RenderTransform = t;
+            ScaleTransform scale = new ScaleTransform(0.6, 0.6);
+            checkBoxS.RenderTransform = scale;
+            checkBoxT.RenderTransform = scale;
+            checkBoxS2.RenderTransform = scale;
+            checkBoxT2.RenderTransform = scale;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e) {
